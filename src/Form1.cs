@@ -311,6 +311,7 @@ namespace APX_Radio_Xtractor
         {
             m_presenter = new XtractorPresenter(this, new XtractorModel(), m_selectedRadioType, new Logger());
             m_presenter.AutoIpSelect = autoIPSelectionToolStripMenuItem.Checked;
+            m_presenter.LogFilePath = m_browseButtonFilePath;
         }
 
         private void ConfigMenu()
@@ -484,7 +485,8 @@ namespace APX_Radio_Xtractor
             }
 
             // The presenter is rebuilt because the radio type is fixed when it is constructed.
-            // Settings pushed to the old presenter are not carried over, apart from AutoIpSelect.
+            // Settings pushed to the old presenter are not carried over, apart from AutoIpSelect and
+            // the log folder.
             this.CreatePresenter();
         }
 

@@ -43,8 +43,8 @@ namespace APX_Radio_Xtractor
         private int m_runNumber;
         private RadioPlatform m_radioPlatform;
         private NetworkAdapterMonitor m_networkMon;
-        private RalroMex.SubscriberTools.Library.AppInformationHandler m_appInfo
-            = new RalroMex.SubscriberTools.Library.AppInformationHandler(System.Reflection.Assembly.GetExecutingAssembly());
+        private PritatroSolutions.SubscriberTools.Library.AppInformationHandler m_appInfo
+            = new PritatroSolutions.SubscriberTools.Library.AppInformationHandler(System.Reflection.Assembly.GetExecutingAssembly());
 
         public int MaxRadioReadTimeout
         {
@@ -697,7 +697,7 @@ namespace APX_Radio_Xtractor
 
             // Only the first address found is used. With no address, or one that does not parse,
             // nothing runs and no status is shown.
-            List<string> ipList = RalroMex.SubscriberTools.Library.PortUtility.FindDeviceIPAddresses("APX");
+            List<string> ipList = PritatroSolutions.SubscriberTools.Library.PortUtility.FindDeviceIPAddresses("APX");
 
             IPAddress routeAddress;
             if (ipList.Count > 0 && IPAddress.TryParse(ipList[0], out routeAddress))
