@@ -461,6 +461,8 @@ namespace APX_Radio_Xtractor
         {
             try
             {
+                // A stopped live log has cleared the flag, which would skip the send.
+                ContinueProcessing = true;
                 List<string> cmdlist = new List<string>() { "err:capture" };
                 m_view.UpdateStatusLabel("Sending Capture");
                 m_mackModel.SendCommands(cmdlist);
