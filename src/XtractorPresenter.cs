@@ -616,8 +616,8 @@ namespace APX_Radio_Xtractor
 
         /// <summary>
         /// This is the auto-mode counterpart of ReadDataStreamingFromDevice. A lost connection
-        /// returns quietly instead of throwing, so RunAutoProcessing can go on to re-arm the
-        /// detector for the next radio.
+        /// returns quietly instead of throwing, after dropping the connection, so RunAutoProcessing
+        /// can go on to re-arm the detector for the next radio.
         /// </summary>
         private void ReadContinuousData()
         {
@@ -644,6 +644,9 @@ namespace APX_Radio_Xtractor
 
             if (m_mackModel.ConnectionLost)
             { 
+                // The dead link is dropped, so closing auto mode does not try to exit its debugger.
+                m_mackModel.ResetModel();
+                m_connectionComplete = false;
                 return; 
             }
             else if (m_mackModel.MaxMemoryUseageExceeded)
