@@ -11,13 +11,13 @@ namespace APX_Radio_Xtractor
     {
         event EventHandler<ProgressChangedEventArgs> Progress;
 
-        string DebugEnterString { get; set; }
-        string DebugEnterResponse { get; set; }
-        IConnection DataConnection { get; set; }
-        bool ContinueProcessing { get; set; }
-        bool MaxMemoryUseageExceeded { get; set; }
-        int ReadWaitTimer { get; set; }
-        bool ConnectionLost { get; set; }
+        string DebugEnterString { set; }
+        string DebugEnterResponse { set; }
+        IConnection DataConnection { set; }
+        bool ContinueProcessing { set; }
+        bool MaxMemoryUseageExceeded { get; }
+        int ReadWaitTimer { set; }
+        bool ConnectionLost { get; }
 
         StringBuilder GetLogData(List<string> cmdSet);
         StringBuilder GetResetData();
