@@ -44,10 +44,12 @@ namespace APX_Radio_Xtractor.Tests
             try
             {
                 string[] shown = AnswerMessageBox("Error", "OK");
-                Form1 form = OpenForm();
-                Assert.StartsWith("Error loading the command file", shown[0]);
-                Assert.Contains("Command file could not be found", shown[0]);
-                Assert.Null(form.m_presenter);
+                using (Form1 form = OpenForm())
+                {
+                    Assert.StartsWith("Error loading the command file", shown[0]);
+                    Assert.Contains("Command file could not be found", shown[0]);
+                    Assert.Null(form.m_presenter);
+                }
             }
             finally
             {
@@ -139,7 +141,6 @@ namespace APX_Radio_Xtractor.Tests
         [Fact]
         public void CloseSavesSettingsThatTheNextStartReads()
         {
-            string configFile = Path.ChangeExtension(Application.ExecutablePath, ".config");
             try
             {
                 Form1 form = OpenForm();
@@ -148,11 +149,11 @@ namespace APX_Radio_Xtractor.Tests
                 form.Close();
 
                 var settings = ConfigurationManager.OpenMappedExeConfiguration(
-                    new ExeConfigurationFileMap { ExeConfigFilename = configFile }, ConfigurationUserLevel.None).AppSettings.Settings;
+                    new ExeConfigurationFileMap { ExeConfigFilename = ConfigFile }, ConfigurationUserLevel.None).AppSettings.Settings;
                 Assert.Equal("False", settings["ApxPlatformSelected"].Value);
                 Assert.Equal("127.0.0.1", settings["IpAddress"].Value);
 
-                using (Form1 next = OpenForm())
+                using (Form1 next = OpenForm(keepSettings: true))
                 {
                     Assert.Equal("127.0.0.1", Field<TextBox>(next, "IpAddressTextBox").Text);
                     Assert.True(Field<ToolStripMenuItem>(next, "xTSXTLToolStripMenuItem").Checked);
@@ -161,7 +162,7 @@ namespace APX_Radio_Xtractor.Tests
             }
             finally
             {
-                File.Delete(configFile);
+                File.Delete(ConfigFile);
             }
         }
 

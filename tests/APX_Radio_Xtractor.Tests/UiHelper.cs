@@ -54,11 +54,22 @@ namespace APX_Radio_Xtractor.Tests
             return shown;
         }
 
-        /// <summary>
-        /// Opens Form1 as Program does, answering the usage warning through its buttons.
-        /// </summary>
-        public static Form1 OpenForm(bool acceptWarning = true)
+        /// <summary>The settings file Form1 keeps beside the running executable.</summary>
+        public static string ConfigFile
         {
+            get { return System.IO.Path.ChangeExtension(Application.ExecutablePath, ".config"); }
+        }
+
+        /// <summary>
+        /// Opens Form1 as Program does, answering the usage warning through its buttons; unless told
+        /// to keep them, the settings an earlier window saved are cleared first.
+        /// </summary>
+        public static Form1 OpenForm(bool acceptWarning = true, bool keepSettings = false)
+        {
+            if (!keepSettings)
+            {
+                System.IO.File.Delete(ConfigFile);
+            }
             WhenShown("Warning", warning => Press(warning, acceptWarning ? "&Accept" : "&Decline"));
             Form1 form = new Form1(new XtractorModel());
             form.Show();
