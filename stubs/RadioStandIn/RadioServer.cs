@@ -24,6 +24,7 @@ namespace RadioStandIn
         private readonly object m_writeLock = new object();
         private TcpClient m_client;
         private Timer m_streamTimer;
+        private Timer m_dropTimer;
         private int m_streamLine;
 
         public RadioServer(IPAddress address, string model, string serial, bool resetCaptured,
@@ -148,7 +149,8 @@ namespace RadioStandIn
                     m_streamTimer = new Timer(StreamLine, stream, 0, 200);
                     if (m_dropAfterMs > 0)
                     {
-                        new Timer(state => DropConnection(), null, m_dropAfterMs, Timeout.Infinite);
+                        // Kept in a field so the collector cannot drop the timer before it fires.
+                        m_dropTimer = new Timer(state => DropConnection(), null, m_dropAfterMs, Timeout.Infinite);
                     }
                     break;
                 case StopStreamCommand:
