@@ -67,13 +67,13 @@ namespace APX_Radio_Xtractor
 
             using (FileCryptoTransformFactory encryFactory = new FileCryptoTransformFactory())
             using (ICryptoTransform cryptModel = encryFactory.GetDecryptorTransform())
-            using (FileStream fs = new FileStream(commandFile, FileMode.Open))
+            using (FileStream fs = new FileStream(commandFile, FileMode.Open, FileAccess.Read))
             using (CryptoStream cs = new CryptoStream(fs, cryptModel, CryptoStreamMode.Read))
             using (GZipStream gZipStream = new GZipStream(cs, CompressionMode.Decompress))
             using (StreamReader sReader = new StreamReader(gZipStream))
             {
                 String line = sReader.ReadToEnd();
-                Byte[] xmlCmdLine = Encoding.ASCII.GetBytes(line);
+                Byte[] xmlCmdLine = Encoding.UTF8.GetBytes(line);
                 m_xmlMemStream.Write(xmlCmdLine, 0, xmlCmdLine.Length);
             }
         }

@@ -364,6 +364,14 @@ namespace APX_Radio_Xtractor
             try
             {
                 UpdateConfigFile();
+            }
+            catch (Exception)
+            {
+                //Ignore - the settings could not be saved, the cleanup below still runs
+            }
+
+            try
+            {
                 toolStripStatusLabel1.Text = "Performing Cleanup...";
                 if (startbutton.Text == "&Stop Log")
                 {

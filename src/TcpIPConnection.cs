@@ -64,8 +64,9 @@ namespace APX_Radio_Xtractor
             }
             catch
             {
-                // Nulling the client makes IsOpen false, so the next availability check tries Open
-                // again.
+                // Closing releases the socket; nulling the client makes IsOpen false, so the next
+                // availability check tries Open again.
+                m_tClient?.Close();
                 m_tClient = null;
                 throw;
             }

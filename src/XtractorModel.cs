@@ -302,6 +302,8 @@ namespace APX_Radio_Xtractor
 
                 if (!responseData.ToString().ToLower().Contains(DebugEnterResponse))
                 {
+                    // Closed so the next operation opens the link and enters the debugger again.
+                    m_dataConnection.Close();
                     throw new XtractorException("Error Entering Radio Debugger");
                 }
                 // The health thread is started only after the debugger was entered successfully.

@@ -595,8 +595,8 @@ namespace APX_Radio_Xtractor
         /// <summary>
         /// Steps run in a fixed order. The read sets the serial number used in the live log names,
         /// the route is deleted before live setup, and live setup must succeed before streaming. A
-        /// failed setup clears ContinueProcessing-related state via ResetModel, and
-        /// ReadContinuousData then returns at its first check only if ContinueProcessing is false.
+        /// failed setup has already reset the model and view, so streaming is skipped and the
+        /// detector is re-armed.
         /// </summary>
         private void RunAutoProcessing()
         {
@@ -605,8 +605,10 @@ namespace APX_Radio_Xtractor
             {
                 DeleteRoute();
             }
-            SendLiveDataSetup(m_commandSet);
-            ReadContinuousData();
+            if (SendLiveDataSetup(m_commandSet))
+            {
+                ReadContinuousData();
+            }
             if (AutoDetectEnabled)
             {
                 m_networkMon.StartInsertionDetector();

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PritatroSolutions.SubscriberTools.Library;
+using RadioStandIn;
 using Xunit;
 using static APX_Radio_Xtractor.Tests.UiHelper;
 
@@ -54,6 +55,18 @@ namespace APX_Radio_Xtractor.Tests
             finally
             {
                 Environment.CurrentDirectory = startFolder;
+            }
+        }
+
+        [Fact]
+        public void CommandFileLoadsFromAWriteProtectedFolder()
+        {
+            string folder = RadioHelper.NewFolder();
+            File.Copy("Xtractor_commandFile.encgz", Path.Combine(folder, "Xtractor_commandFile.encgz"));
+            using (new WriteProtectedFolder(folder))
+            {
+                CommandSet commands = new CommandListHandler().GetCommandSet(Path.Combine(folder, "Xtractor_commandFile.encgz"));
+                Assert.Equal(new[] { "log:stream on" }, commands.StartCommands);
             }
         }
 
@@ -163,6 +176,35 @@ namespace APX_Radio_Xtractor.Tests
             finally
             {
                 File.Delete(ConfigFile);
+            }
+        }
+
+        [Fact]
+        public void CloseWhileConnectedEndsTheSessionThoughTheSettingsCannotBeSaved()
+        {
+            RadioServer radio = RadioHelper.StartRadio();
+            try
+            {
+                Form1 form = OpenForm();
+                form.m_presenter.LogFilePath = RadioHelper.NewFolder();
+                Field<ToolStripMenuItem>(form, "autoIPSelectionToolStripMenuItem").PerformClick();
+                Field<TextBox>(form, "IpAddressTextBox").Text = "127.0.0.1";
+                Button start = Field<Button>(form, "startbutton");
+                Field<Button>(form, "ConnectButton").PerformClick();
+                RadioHelper.WaitUntil(() => start.Enabled, 60);
+
+                using (new WriteProtectedFolder(Path.GetDirectoryName(ConfigFile)))
+                {
+                    string[] shown = AnswerMessageBox("NOTE:", "OK");
+                    form.Close();
+                    Assert.Equal("Be Sure to Reset the Radio", shown[0]);
+                }
+                Assert.Equal("EXIT_DEBUG", radio.Received.Last());
+                Assert.False(File.Exists(ConfigFile));
+            }
+            finally
+            {
+                radio.Stop();
             }
         }
 

@@ -97,6 +97,13 @@ namespace APX_Radio_Xtractor.Tests
                 Assert.Equal("Radio Operation Failed: Error Entering Radio Debugger", view.Messages.Single());
                 Assert.Equal(1, view.Resets);
                 Assert.Equal(new[] { "radiodebugger" }, radio.Received);
+
+                // The model drops the link it could not enter, so the next command enters again.
+                XtractorModel model = new XtractorModel { DataConnection = new TcpIPConnection("127.0.0.1", 23), ReadWaitTimer = 100,
+                                                          DebugEnterString = "radiodebugger\r\n", DebugEnterResponse = "welcome to host" };
+                Assert.Throws<XtractorException>(() => model.ArmReset());
+                Assert.Throws<XtractorException>(() => model.ArmReset());
+                Assert.Equal(new[] { "radiodebugger", "radiodebugger", "radiodebugger" }, radio.Received);
             }
             finally
             {

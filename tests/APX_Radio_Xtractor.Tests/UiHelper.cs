@@ -77,4 +77,25 @@ namespace APX_Radio_Xtractor.Tests
             return form;
         }
     }
+
+    /// <summary>
+    /// Write-protects a folder, for root too, as a read-only install folder is, until disposed. The
+    /// mount stays in the mount namespace that tests/run gives the tests.
+    /// </summary>
+    sealed class WriteProtectedFolder : IDisposable
+    {
+        private readonly string m_folder;
+
+        public WriteProtectedFolder(string folder)
+        {
+            m_folder = folder;
+            RadioNetwork.Run("mount", "--bind \"" + folder + "\" \"" + folder + "\"");
+            RadioNetwork.Run("mount", "-o remount,bind,ro \"" + folder + "\"");
+        }
+
+        public void Dispose()
+        {
+            RadioNetwork.Run("umount", "\"" + m_folder + "\"");
+        }
+    }
 }
