@@ -29,7 +29,7 @@ namespace APX_Radio_Xtractor
         private int m_waitAfterEvent = 5000;
 
         private IXtractorView m_view;
-        internal IRadioModel m_mackModel;
+        internal IRadioModel m_model;
         private string m_radioSerialNumber;
         private string m_logFilePath;
         private Logger m_dataLogger;
@@ -62,7 +62,7 @@ namespace APX_Radio_Xtractor
         {
             // The flag is mirrored into the model so the model's own read loops also see
             // cancellation.
-            set { m_continue = value; m_mackModel.ContinueProcessing = value; }
+            set { m_continue = value; m_model.ContinueProcessing = value; }
             get { return m_continue; }
         }
 
@@ -101,8 +101,8 @@ namespace APX_Radio_Xtractor
         public XtractorPresenter(IXtractorView view, IRadioModel model, RadioPlatform radioType, Logger logger)
         {
             m_view = view;
-            m_mackModel = model;
-            m_mackModel.Progress += new EventHandler<ProgressChangedEventArgs>(ProgressChanged);
+            m_model = model;
+            m_model.Progress += new EventHandler<ProgressChangedEventArgs>(ProgressChanged);
             this.m_logFilePath = System.Windows.Forms.Application.StartupPath;
             ContinueProcessing = true;
             m_resetHasOccurred = false;
@@ -153,13 +153,13 @@ namespace APX_Radio_Xtractor
             try
             {
                 m_view.UpdateStatusLabel("Sending Log Start Commands");
-                m_mackModel.SendCommands(m_commandSet.StartCommands);
+                m_model.SendCommands(m_commandSet.StartCommands);
                 m_view.UpdateStatusLabel("Live Log Start Complete");
                 successStatus = true;
             }
             catch (Exception ex)
             {
-                m_mackModel.ResetModel();
+                m_model.ResetModel();
                 m_connectionComplete = false;
                 m_view.ResetView();
                 ProcessException(ex);
@@ -203,7 +203,7 @@ namespace APX_Radio_Xtractor
 
         private void TaskFailCleanup(System.Threading.Tasks.Task t1)
         {
-            m_mackModel.ResetModel();
+            m_model.ResetModel();
             m_connectionComplete = false;
             m_view.ResetView();
             // Only the first inner exception is reported. ProcessException rethrows unexpected
@@ -229,25 +229,25 @@ namespace APX_Radio_Xtractor
                 {
                     if (AutoIpSelect)
                     {
-                        m_mackModel.DataConnection = m_connFactory.GetTcpConnection();
+                        m_model.DataConnection = m_connFactory.GetTcpConnection();
                     }
                     else
                     {
-                        m_mackModel.DataConnection = m_connFactory.GetTcpConnection(m_view.IpAddress);
+                        m_model.DataConnection = m_connFactory.GetTcpConnection(m_view.IpAddress);
                     }
 
                     // The flag is set before the debug strings, but all three assignments happen
                     // before this method returns.
                     m_connectionComplete = true;
-                    m_mackModel.DebugEnterString = "radiodebugger\r\n";
-                    m_mackModel.DebugEnterResponse = "welcome to host";
+                    m_model.DebugEnterString = "radiodebugger\r\n";
+                    m_model.DebugEnterResponse = "welcome to host";
                 }
                 else if (m_radioPlatform == RadioPlatform.XTS_XTL)
                 {
-                    m_mackModel.DataConnection = m_connFactory.GetSerialConnection();
+                    m_model.DataConnection = m_connFactory.GetSerialConnection();
                     m_connectionComplete = true;
-                    m_mackModel.DebugEnterString = "AT_DEBUG\r";
-                    m_mackModel.DebugEnterResponse = "";
+                    m_model.DebugEnterString = "AT_DEBUG\r";
+                    m_model.DebugEnterResponse = "";
     
                 }
             }
@@ -262,7 +262,7 @@ namespace APX_Radio_Xtractor
         {
             m_partial = 0;
             ContinueProcessing = true;
-            m_mackModel.ReadWaitTimer = m_minRadioReadTimeout;
+            m_model.ReadWaitTimer = m_minRadioReadTimeout;
 
             m_view.UpdateStatusLabel("Working");
             try
@@ -278,20 +278,20 @@ namespace APX_Radio_Xtractor
                         if (System.Windows.Forms.DialogResult.Yes ==
                             m_view.DisplayMessageBox(warningMsg, "Warning", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Warning))
                         {
-                            m_mackModel.MasterClear();
+                            m_model.MasterClear();
                         }
                         break;
                     case "Arm Reset Capture":
                         m_view.DisplayMessageBox("Arming Reset Capture, Radio Will Reset on Completion", "Information", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
-                        m_mackModel.ArmReset();
+                        m_model.ArmReset();
                         break;
                     case "Disarm Reset Capture":
                         m_view.DisplayMessageBox("Dis-Arming Reset Capture, Radio Will Reset on Completion", "Information", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
-                        m_mackModel.DisarmReset();
+                        m_model.DisarmReset();
                         break;
                     case "Force Capture":
                         m_view.DisplayMessageBox("Forcing Reset Capture, Radio Will Reset on Completion", "Information", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
-                        m_mackModel.ForceResetCapture();
+                        m_model.ForceResetCapture();
                         break;
                     default:
                         break;
@@ -299,17 +299,17 @@ namespace APX_Radio_Xtractor
             }
             catch (XtractorException ex)
             {
-                m_mackModel.ResetModel();
+                m_model.ResetModel();
                 m_view.DisplayMessageBox("Radio Operation Failed: " + ex.Message, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
             catch (SocketException ex)
             {
-                m_mackModel.ResetModel();
+                m_model.ResetModel();
                 m_view.DisplayMessageBox("Radio Operation Failed: " + ex.Message, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
             catch (Exception ex)
             {
-                m_mackModel.ResetModel();
+                m_model.ResetModel();
                 m_view.DisplayMessageBox("Radio Operation Failed: " + ex.Message, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 // Only unexpected exception types propagate. Socket and Xtractor failures are
                 // reported here and swallowed.
@@ -322,7 +322,7 @@ namespace APX_Radio_Xtractor
                 // short one used for config commands.
                 m_connectionComplete = false;
                 m_view.EnableViewElements();
-                m_mackModel.ReadWaitTimer = m_readTimeOutDefault;
+                m_model.ReadWaitTimer = m_readTimeOutDefault;
                 m_view.UpdateStatusLabel("Ready");
             }
         }
@@ -339,7 +339,7 @@ namespace APX_Radio_Xtractor
             string cumulativeData = "";
             StringBuilder outputData = new StringBuilder();
 
-            m_mackModel.ReadWaitTimer = m_readTimeOutDefault;
+            m_model.ReadWaitTimer = m_readTimeOutDefault;
             m_view.UpdateStatusLabel("Reading Data");
 
             if (!ConfigureConnection()) { return; }
@@ -351,7 +351,7 @@ namespace APX_Radio_Xtractor
             outputData.Append(m_appInfo.AppName + "  " + m_appInfo.AppVersionInfo + Environment.NewLine);
             outputData.Append("Command File Description: " + m_commandSet.Description + Environment.NewLine);
 
-            outputData.Append(m_mackModel.GetLogData(m_commandSet.CommonCommands));
+            outputData.Append(m_model.GetLogData(m_commandSet.CommonCommands));
 
 
             // A cancel during the long read stops here, and nothing is written.
@@ -379,7 +379,7 @@ namespace APX_Radio_Xtractor
             {
                 logFile = Path.Combine(m_logFilePath, (m_radioSerialNumber + "_" + currentDateTime + m_resetLogName));
                 m_view.UpdateStatusLabel("Reading large data block will take several minutes");
-                outputData = m_mackModel.GetResetData();
+                outputData = m_model.GetResetData();
                 m_dataLogger.LogInfo(logFile, outputData);
             }
 
@@ -397,7 +397,7 @@ namespace APX_Radio_Xtractor
         private void StopLiveData()
         {
             m_view.UpdateStatusLabel("Sending Log Stop Commands");
-            m_mackModel.SendCommands(m_commandSet.StopCommands);
+            m_model.SendCommands(m_commandSet.StopCommands);
             m_view.UpdateStatusLabel("Ready");
             ContinueProcessing = false;
         }
@@ -421,7 +421,7 @@ namespace APX_Radio_Xtractor
             outputData.Append(m_appInfo.AppName + "  " + m_appInfo.AppVersionInfo + Environment.NewLine);
             outputData.Append("Command File Description: " + m_commandSet.Description);
 
-            outputData.Append( m_mackModel.GetStreamingData());
+            outputData.Append( m_model.GetStreamingData());
 
             logFile = m_logFilePath + "\\" + m_radioSerialNumber + "_" + m_liveLogFileName + currentDateTime + m_liveLogExtension;
 
@@ -434,11 +434,11 @@ namespace APX_Radio_Xtractor
 
             // Throwing here makes the task fault, so TaskFailCleanup resets the model and view and
             // shows the message.
-            if (m_mackModel.ConnectionLost)
+            if (m_model.ConnectionLost)
             {
                 throw new XtractorException("Connection Lost - Radio may have reset\r\n");
             }
-            else if (m_mackModel.MaxMemoryUseageExceeded)
+            else if (m_model.MaxMemoryUseageExceeded)
             {
                 m_view.UpdateStatusLabel("Max log size exceeded, Creating a new log");
                 // This starts a new task rather than recursing. The current task ends, and its
@@ -465,7 +465,7 @@ namespace APX_Radio_Xtractor
                 ContinueProcessing = true;
                 List<string> cmdlist = new List<string>() { "err:capture" };
                 m_view.UpdateStatusLabel("Sending Capture");
-                m_mackModel.SendCommands(cmdlist);
+                m_model.SendCommands(cmdlist);
             }
             catch (Exception ex)
             {
@@ -474,7 +474,7 @@ namespace APX_Radio_Xtractor
             finally
             {
                 ContinueProcessing = false;
-                m_mackModel.ResetModel();
+                m_model.ResetModel();
                 m_connectionComplete = false;
                 m_view.ResetView();
             }
@@ -488,13 +488,13 @@ namespace APX_Radio_Xtractor
             try
             {
                 List<string> cmdlist = new List<string>() { cmd };
-                m_mackModel.SendCommands(cmdlist);
+                m_model.SendCommands(cmdlist);
             }
             catch (Exception ex)
             {
                 ProcessException(ex);
                 ContinueProcessing = false;
-                m_mackModel.ResetModel();
+                m_model.ResetModel();
                 m_connectionComplete = false;
                 m_view.ResetView();
             }
@@ -526,7 +526,7 @@ namespace APX_Radio_Xtractor
         public void Close()
         {
             m_connectionComplete = false;
-            m_mackModel.ReadWaitTimer = m_minRadioReadTimeout;
+            m_model.ReadWaitTimer = m_minRadioReadTimeout;
             Exit();
             Reset();
         }
@@ -538,7 +538,7 @@ namespace APX_Radio_Xtractor
         {
             try
             {
-                m_mackModel.ExitDebug();
+                m_model.ExitDebug();
             }
             catch (IOException ex)
             {
@@ -555,7 +555,7 @@ namespace APX_Radio_Xtractor
         {
                 try
                 {
-                    m_mackModel.ResetModel();
+                    m_model.ResetModel();
                 }
                 catch (IOException ex)
                 {
@@ -637,21 +637,21 @@ namespace APX_Radio_Xtractor
             outputData.Append(currentDateTime + "\r\n");
             outputData.Append(m_appInfo.AppName + "  " + m_appInfo.AppVersionInfo + Environment.NewLine);
             outputData.Append("Command File Description: " + m_commandSet.Description);
-            outputData.Append(m_mackModel.GetStreamingData());
+            outputData.Append(m_model.GetStreamingData());
             logFile = m_logFilePath + "\\" + m_radioSerialNumber + "_" + m_liveLogFileName + currentDateTime + m_liveLogExtension;
 
             m_dataLogger.LogInfo(logFile, outputData);
 
             m_view.UpdateCurrentTaskProgress(100);
 
-            if (m_mackModel.ConnectionLost)
+            if (m_model.ConnectionLost)
             { 
                 // The dead link is dropped, so closing auto mode does not try to exit its debugger.
-                m_mackModel.ResetModel();
+                m_model.ResetModel();
                 m_connectionComplete = false;
                 return; 
             }
-            else if (m_mackModel.MaxMemoryUseageExceeded)
+            else if (m_model.MaxMemoryUseageExceeded)
             {
                 m_view.UpdateStatusLabel("Max log size exceeded, Creating a new log");
                 // Recurses on the same thread, one stack frame per rolled-over log file.
@@ -681,9 +681,9 @@ namespace APX_Radio_Xtractor
                     m_connectionComplete = false;
                     // The short read wait keeps ExitDebug from waiting the full default time when
                     // the radio does not answer.
-                    m_mackModel.ReadWaitTimer = m_minRadioReadTimeout;
-                    m_mackModel.ExitDebug();
-                    m_mackModel.ResetModel();
+                    m_model.ReadWaitTimer = m_minRadioReadTimeout;
+                    m_model.ExitDebug();
+                    m_model.ResetModel();
                 }
             }
             catch (IOException ex)

@@ -147,7 +147,7 @@ namespace APX_Radio_Xtractor.Tests
                 connect.PerformClick();
                 Assert.Equal("IP Address not in a valid format", Field<ErrorProvider>(form, "errorProvider1").GetError(address));
                 Assert.Equal("&Connect", connect.Text);
-                Assert.Null(((XtractorModel)form.m_presenter.m_mackModel).DataConnection);
+                Assert.Null(((XtractorModel)form.m_presenter.m_model).DataConnection);
             }
         }
 

@@ -80,7 +80,7 @@ namespace APX_Radio_Xtractor.Tests
                 presenter.SendForceCapture();
                 Assert.Equal("err:capture", radio.Received.Last());
                 Assert.Equal(1, view.Resets);
-                Assert.False(((XtractorModel)presenter.m_mackModel).DataConnection.IsOpen);
+                Assert.False(((XtractorModel)presenter.m_model).DataConnection.IsOpen);
             }
             finally
             {

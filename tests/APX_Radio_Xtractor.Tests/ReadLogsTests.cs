@@ -48,7 +48,7 @@ namespace APX_Radio_Xtractor.Tests
                     connect.PerformClick();
                     Assert.Equal("Be Sure to Reset the Radio", shown[0]);
                     Assert.Equal("EXIT_DEBUG", radio.Received.Last());
-                    Assert.False(((XtractorModel)form.m_presenter.m_mackModel).DataConnection.IsOpen);
+                    Assert.False(((XtractorModel)form.m_presenter.m_model).DataConnection.IsOpen);
                     Assert.Equal("&Connect", connect.Text);
                     Assert.True(connect.Enabled);
                     Assert.False(start.Enabled);
