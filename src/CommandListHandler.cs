@@ -66,9 +66,9 @@ namespace APX_Radio_Xtractor
             }
 
             using (FileCryptoTransformFactory encryFactory = new FileCryptoTransformFactory())
-            using (ICryptoTransform cryptModel = encryFactory.GetDecryptorTransform())
+            using (ICryptoTransform decryptor = encryFactory.GetDecryptorTransform())
             using (FileStream fs = new FileStream(commandFile, FileMode.Open, FileAccess.Read))
-            using (CryptoStream cs = new CryptoStream(fs, cryptModel, CryptoStreamMode.Read))
+            using (CryptoStream cs = new CryptoStream(fs, decryptor, CryptoStreamMode.Read))
             using (GZipStream gZipStream = new GZipStream(cs, CompressionMode.Decompress))
             using (StreamReader sReader = new StreamReader(gZipStream))
             {

@@ -12,7 +12,7 @@ namespace APX_Radio_Xtractor
     class ConnectionFactory : IConnectionFactory
     {
         //The Telnet port that the radio uses for TCP communications.
-        readonly UInt32 TELENET_PORT = 23;
+        readonly UInt32 TELNET_PORT = 23;
 
         /// <summary>
         /// Method returns an instance of the TCP connection
@@ -39,7 +39,7 @@ namespace APX_Radio_Xtractor
             {
                 throw new XtractorException("Ip Address of device not specified");
             }
-            return new TcpIPConnection(ipAddress, TELENET_PORT);
+            return new TcpIPConnection(ipAddress, TELNET_PORT);
         }
 
         /// <summary>

@@ -11,17 +11,17 @@ namespace APX_Radio_Xtractor
         /// <summary>
         /// Stays null when no handler was given, which makes Start and Stop throw.
         /// </summary>
-        private ManagementEventWatcher m_adpaterChanged = null;
+        private ManagementEventWatcher m_adapterChanged = null;
 
         /// <summary>
         /// Sets up a new network connection monitor
         /// </summary>
-        /// <param name="adpaterChangedEventHandler">the handler to call when a connection change is detected</param>
-        public NetworkAdapterMonitor(EventArrivedEventHandler adpaterChangedEventHandler)
+        /// <param name="adapterChangedEventHandler">the handler to call when a connection change is detected</param>
+        public NetworkAdapterMonitor(EventArrivedEventHandler adapterChangedEventHandler)
         {
             // Without a handler no watcher is created at all, so this monitor can never be
             // started.
-            if (adpaterChangedEventHandler != null)
+            if (adapterChangedEventHandler != null)
             {
                 WqlEventQuery query = new WqlEventQuery();
                 // Instance operation events cover creation, modification and deletion of adapter
@@ -32,9 +32,9 @@ namespace APX_Radio_Xtractor
                 query.WithinInterval = new TimeSpan(0, 0, 1); //1 second
                 query.Condition = "TargetInstance ISA 'Win32_NetworkAdapterConfiguration'";
                 
-                m_adpaterChanged = new ManagementEventWatcher(query);
+                m_adapterChanged = new ManagementEventWatcher(query);
                 // The handler runs on a WMI worker thread, not the UI thread.
-                m_adpaterChanged.EventArrived += new EventArrivedEventHandler(adpaterChangedEventHandler);
+                m_adapterChanged.EventArrived += new EventArrivedEventHandler(adapterChangedEventHandler);
             }
         }
 
@@ -44,11 +44,11 @@ namespace APX_Radio_Xtractor
         public void StartInsertionDetector()
         {
             // Guards against a monitor built with a null handler.
-            if (m_adpaterChanged == null)
+            if (m_adapterChanged == null)
             {
                 throw new MemberAccessException("The connection detector can not be started because an event handler was not provided");
             }
-            m_adpaterChanged.Start();
+            m_adapterChanged.Start();
         }
 
         /// <summary>
@@ -56,11 +56,11 @@ namespace APX_Radio_Xtractor
         /// </summary>
         public void StopInsertionDetector()
         {
-            if (m_adpaterChanged == null)
+            if (m_adapterChanged == null)
             {
                 throw new MemberAccessException("The connection detector can not be stopped because an event handler was not provided");
             }
-            m_adpaterChanged.Stop();
+            m_adapterChanged.Stop();
         }
         /// <summary>
         /// Used to filter out all of the network configuration changes and determine if there was a valid 
