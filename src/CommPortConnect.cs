@@ -114,7 +114,7 @@ namespace APX_Radio_Xtractor
             }
             else
             {
-                return false; ;
+                return false;
             }
         }
 

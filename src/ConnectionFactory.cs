@@ -62,13 +62,13 @@ namespace APX_Radio_Xtractor
         private String GetPortNumOfUSBModem()
         {
             String portNum = "";
-            using (ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_SerialPort"))
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_SerialPort"))
             foreach (ManagementObject queryObj in searcher.Get())
             {
-                String portName = (String)(queryObj["Name"]);
+                String portName = (String)queryObj["Name"];
                 if (portName.Contains("Pritatro") || portName.Contains("pritatro"))
                 {
-                    portNum = (String)(queryObj["DeviceID"]);
+                    portNum = (String)queryObj["DeviceID"];
                     break;
                 }
             }

@@ -93,7 +93,7 @@ namespace APX_Radio_Xtractor
 
             // Requiring a default gateway means the event counts only once the link has an address
             // and route.
-            if ((string[])targetInstance["DefaultIPGateway"] == null)
+            if (targetInstance["DefaultIPGateway"] == null)
             {
                 return false;
             }            

@@ -355,7 +355,7 @@ namespace APX_Radio_Xtractor
                     tempString = m_dataConnection.Read();
                     // Strips NUL characters from the radio's padding.
                     tempString = tempString.Replace("\0", ""); //cleanup any empty brackets in the string
-                    respData.Append((tempString));
+                    respData.Append(tempString);
                     OnProgressChanged(m_progressIncrementMinor);
                     Thread.Sleep(50); //sleep a bit so we can receive the data fully 
                 }
@@ -392,7 +392,7 @@ namespace APX_Radio_Xtractor
                 {
                     tempString = m_dataConnection.Read();
                     tempString = tempString.Replace("\0", ""); //cleanup any empty brackets in the string
-                    respData.Append((tempString));
+                    respData.Append(tempString);
 
                     // Checked after the append, so the result can exceed MaxFileSize by one read
                     // plus the marker.
